@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using Xunit;
 
-// The tests share static state (Application.Current, the stores, the settings).
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace SmartSplitBill.Tests
 {
     public class StoresTests
