@@ -275,7 +275,7 @@ namespace SmartSplitBill
                 radTipsOnAfterTax.Visibility = System.Windows.Visibility.Collapsed;
                 radTipsOnBeforeTax.Visibility = System.Windows.Visibility.Collapsed;
             }
-            else if (Convert.ToDecimal(txtTaxPercentage.Text) == 0)
+            else if (decimal.TryParse(txtTaxPercentage.Text, out decimal taxValue) && taxValue == 0)
             {
                 radTipsOnAfterTax.Visibility = System.Windows.Visibility.Collapsed;
                 radTipsOnBeforeTax.Visibility = System.Windows.Visibility.Collapsed;
