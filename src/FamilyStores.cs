@@ -67,9 +67,6 @@ namespace SmartSplitBill
             int totalCount = AllFamilies.Count;
             double totalCriteria = 0; // Used when calculating the final amount accoring to the UI settings.
 
-            // This always applies the tip to the full bill, whatever the afterTax setting is.
-            mTotalToPay = billAmount * (1 + (tipsPercentage / 100)); // In both cases, this value remains unchanged.
-
             #region determine the total criterior before meaning any calculation
             if (shareByHeadCount == true) // Count by head
             {
@@ -97,6 +94,7 @@ namespace SmartSplitBill
             #region calculate the results
             double billBeforeTax = billAmount / (1 + (taxPercentage / 100));
             double totalToPay = GetTotalToPay(billAmount, billBeforeTax, tipsPercentage, afterTax, taxPercentage);
+            mTotalToPay = totalToPay;
 
             FamilyResults result = null;
             foreach (Family fm in AllFamilies)

@@ -45,9 +45,6 @@ namespace SmartSplitBill
 
             double totalCriteria = 0; // Used when calculating the final amount accoring to the UI settings.
 
-            // The tip is always applied to the full bill here, whatever the afterTax setting is.
-            mTotalToPay = billAmount * (1 + (tipsPercentage / 100)); // In both cases, this value remains unchanged.
-
             #region determine the total criterior before meaning any calculation
             if (shareByHeadCount == true) // Count by head
             {
@@ -65,6 +62,7 @@ namespace SmartSplitBill
             #region calculate the results
             double billBeforeTax = billAmount / (1 + (taxPercentage / 100));
             double totalToPay = GetTotalToPay(billAmount, billBeforeTax, tipsPercentage, afterTax, taxPercentage);
+            mTotalToPay = totalToPay;
 
             GroupResults result = null;
             foreach (Group gp in AllGroups)
