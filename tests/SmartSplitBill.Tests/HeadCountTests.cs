@@ -12,6 +12,11 @@ namespace SmartSplitBill.Tests
         private static void Start(string button, bool trial, bool tipsBeforeTax = false, bool kidCountsHalf = false)
         {
             Phone.Start(trial);
+            OpenDetails(button, tipsBeforeTax, kidCountsHalf);
+        }
+
+        private static void OpenDetails(string button, bool tipsBeforeTax, bool kidCountsHalf)
+        {
             Device.Tap(button);
             Device.Type("txtNumberOfGroup", "2");
             Device.Tap("radShareByHeadCount");
@@ -97,12 +102,7 @@ namespace SmartSplitBill.Tests
             Device.Tap("btnNext");
 
             Phone.Restart();
-            Device.Tap("btnByFamily");
-            Device.Type("txtNumberOfGroup", "2");
-            Device.Tap("radShareByHeadCount");
-            Device.Tap("chkKidCountHalf");
-            Device.Type("txtBillAmount", "112");
-            Device.Tap("btnNext");
+            OpenDetails("btnByFamily", tipsBeforeTax: false, kidCountsHalf: true);
             Assert.Contains("txtNumberOfPeople = 3\nNumber of kids\ntxtNumberOfKids = 1\nFamily name (Optional)\ntxtFamilyName = Kim\n", Device.Screen());
         }
 
