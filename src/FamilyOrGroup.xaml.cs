@@ -290,13 +290,15 @@ namespace SmartSplitBill
 
 
                             // Add throws if the key is already present, so the flags set in the
-                            // constructor choose between overwriting the entry and adding it.
+                            // constructor, or after the first Add, choose between overwriting the
+                            // entry and adding it.
                             if (taxKeyExist == true)
                             {
                                 userSettings["taxPercentage"] = this.txtTaxPercentage.Text;
                             }
                             else {
                                 userSettings.Add("taxPercentage", this.txtTaxPercentage.Text);
+                                taxKeyExist = true;
                             }
 
                             if (tipsKeyExist == true)
@@ -305,6 +307,7 @@ namespace SmartSplitBill
                             }
                             else {
                                 userSettings.Add("tipsPercentage", this.txtTipsPercentage.Text);
+                                tipsKeyExist = true;
                             }
 
                             if (type == "family")

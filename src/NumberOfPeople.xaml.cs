@@ -26,9 +26,9 @@ namespace SmartSplitBill
         double eachPayTips;
 
         /// <summary>
-        /// These flags record whether each setting key already existed when the page was built. The
-        /// save step uses them to pick between the indexer and Add, because Add throws on a key
-        /// that is already present.
+        /// These flags record whether each setting key exists, from when the page was built or from
+        /// the save step's first Add. The save step uses them to pick between the indexer and Add,
+        /// because Add throws on a key that is already present.
         /// </summary>
         bool taxKeyExist;
         bool tipsKeyExist;
@@ -205,6 +205,7 @@ namespace SmartSplitBill
             else
             {
                 userSettings.Add("taxPercentage", txtTaxPercentage.Text);
+                taxKeyExist = true;
             }
 
             if (tipsKeyExist)
@@ -214,6 +215,7 @@ namespace SmartSplitBill
             else
             {
                 userSettings.Add("tipsPercentage", txtTipsPercentage.Text);
+                tipsKeyExist = true;
             }
 
             // Money values are rounded to 2 decimals for the query string, while billAmount is

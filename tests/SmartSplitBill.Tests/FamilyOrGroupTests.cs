@@ -73,6 +73,23 @@ namespace SmartSplitBill.Tests
             Assert.Contains("[btnNext] Next ->\n", Device.Screen());
         }
 
+        [Fact]
+        public void SplittingAgainAfterGoingBackSavesTheRatesAgain()
+        {
+            Phone.Start();
+            Device.Tap("btnByGroup");
+            SplitEqually("4", "12", "15", "112");
+            Device.Back();
+            Device.Back();
+            Device.Type("txtTipsPercentage", "20");
+            Device.Tap("btnNext");
+            Assert.False(Device.IsClosed);
+
+            Phone.Restart();
+            Device.Tap("btnByFamily");
+            Assert.Contains("txtTipsPercentage = 20\n", Device.Screen());
+        }
+
         [Theory]
         [InlineData("btnByFamily", "", "12", "15", "112", "Number of family can't be empty")]
         [InlineData("btnByGroup", "", "12", "15", "112", "Number of people in the group can't be empty")]

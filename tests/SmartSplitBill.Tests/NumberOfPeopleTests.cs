@@ -87,6 +87,24 @@ namespace SmartSplitBill.Tests
         }
 
         [Fact]
+        public void SplittingAgainAfterGoingBackSavesTheRatesAgain()
+        {
+            Phone.Start();
+            Split("4", "12", "15", "112");
+            Device.Back();
+            Device.Back();
+            Device.Type("txtTaxPercentage", "10");
+            Device.Tap("btnEachPay");
+            Assert.False(Device.IsClosed);
+            Device.Back();
+            Assert.Contains("txtTotalToPay = 128.8\n", Device.Screen());
+
+            Phone.Restart();
+            Device.Tap("btnByNumberOfPeople");
+            Assert.Contains("txtTaxPercentage = 10\n", Device.Screen());
+        }
+
+        [Fact]
         public void TaxAndTipsAreRememberedAlsoAfterARestart()
         {
             Phone.Start();
