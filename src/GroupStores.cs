@@ -68,9 +68,9 @@ namespace SmartSplitBill
             foreach (Group gp in AllGroups)
             {
                 result = new GroupResults(gp.GroupIndex, gp.GroupName, gp.NumberOfPeople);
-                result.ShouldPayAmount = (totalToPay / totalCriteria) * gp.NumberOfPeople;
-                result.TaxToBePaid = ((billAmount - billBeforeTax) / totalCriteria) * gp.NumberOfPeople;
-                result.TipsToBePaid = ((totalToPay - billAmount) / totalCriteria) * gp.NumberOfPeople;
+                result.ShouldPayAmount = (totalToPay / totalCriteria) * (shareByHeadCount ? gp.NumberOfPeople : 1);
+                result.TaxToBePaid = ((billAmount - billBeforeTax) / totalCriteria) * (shareByHeadCount ? gp.NumberOfPeople : 1);
+                result.TipsToBePaid = ((totalToPay - billAmount) / totalCriteria) * (shareByHeadCount ? gp.NumberOfPeople : 1);
 
                 allResults.Add(result);
             }
