@@ -264,15 +264,10 @@ namespace SmartSplitBill
                             isAfterTax = this.radTipsOnAfterTax.IsChecked.Value;
                             billAmount = Convert.ToDouble(this.txtBillAmount.Text);
 
-                            if (this.radShareEqually.IsChecked == true)
-                            {
-                                // The bill amount is taken to include tax, so the pre-tax amount
-                                // is backed out by dividing. Example: a 112 bill at 12% tax gives
-                                // 112 / 1.12 = 100. This field is assigned only on this branch;
-                                // under head-count sharing it keeps whatever value it already
-                                // held.
-                                billBeforeTax = billAmount / (1 + taxPercentage / 100);
-                            }
+                            // The bill amount is taken to include tax, so the pre-tax amount is
+                            // backed out by dividing. Example: a 112 bill at 12% tax gives 112 /
+                            // 1.12 = 100.
+                            billBeforeTax = billAmount / (1 + taxPercentage / 100);
 
 
                             // The per-party figures below depend on totalToPay and billBeforeTax,
