@@ -81,7 +81,7 @@ namespace SmartSplitBill
                 try
                 {
                     // This value is kept in a field and not shown yet, since it is copied into the
-                    // people box further down only for families counted without kids.
+                    // people box further down only for groups and families counted without kids.
                     myFamilyMembers = (string)userSettings["MyFamilyMember"];
                     myFamilyMembersExist = true;
                 }
@@ -155,6 +155,7 @@ namespace SmartSplitBill
                 }
                 else {
                     PageTitle.Text = AppResources.MyGroup;
+                    txtNumberOfPeople.Text = myFamilyMembers;
                 }
             }
             else {
@@ -182,15 +183,15 @@ namespace SmartSplitBill
                 {
                     if (countkid == "1")
                     {
-                        message = AppResources.NumberOfFamilyMustEnter;
+                        message = AppResources.NumberOfAdultsMustEnter;
                     }
                     else {
-                        message = AppResources.NumberOfAdultsMustEnter;
+                        message = AppResources.NumberOfFamilyMustEnter;
                     }
                 }
                 else 
                 {
-                    message = AppResources.NubmerOfPeopleInGroup;
+                    message = AppResources.NumberOfGroupPeopleMustEnter;
                 }
                 MessageBox.Show(message);
                 txtNumberOfPeople.Focus();

@@ -107,7 +107,7 @@ namespace SmartSplitBill.Tests
         }
 
         [Theory]
-        [InlineData("", "Number of people in the group")]
+        [InlineData("", "Number of people in the group can't be empty")]
         [InlineData("abc", "The input must be numeric.")]
         public void ThePeopleBoxIsCheckedAndThePageStays(string people, string message)
         {
