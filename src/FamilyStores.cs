@@ -104,10 +104,11 @@ namespace SmartSplitBill
                 // Each family's weight is adults plus kids, with kids scaled by 0.5 when
                 // kidCountHalf is set, or 1 when sharing equally. For example, a total of 128.8
                 // over a criteria of 3 gives a weight-3 family 128.8 / 3 * 3 = 128.8.
-                result.ShouldPayAmount = (totalToPay / totalCriteria) * (shareByHeadCount ? fm.NumberOfAdults + (fm.NumberOfKids * (kidCountHalf ? 0.5 : 1)) : 1);
+                double weight = shareByHeadCount ? fm.NumberOfAdults + (fm.NumberOfKids * (kidCountHalf ? 0.5 : 1)) : 1;
+                result.ShouldPayAmount = (totalToPay / totalCriteria) * weight;
 
-                result.TaxToBePaid = ((billAmount - billBeforeTax) / totalCriteria) * (shareByHeadCount ? fm.NumberOfAdults + (fm.NumberOfKids * (kidCountHalf ? 0.5 : 1)) : 1);
-                result.TipsToBePaid = ((totalToPay - billAmount) / totalCriteria) * (shareByHeadCount ? fm.NumberOfAdults + (fm.NumberOfKids * (kidCountHalf ? 0.5 : 1)) : 1);
+                result.TaxToBePaid = ((billAmount - billBeforeTax) / totalCriteria) * weight;
+                result.TipsToBePaid = ((totalToPay - billAmount) / totalCriteria) * weight;
 
                 allResults.Add(result);
             }

@@ -68,9 +68,10 @@ namespace SmartSplitBill
             foreach (Group gp in AllGroups)
             {
                 result = new GroupResults(gp.GroupIndex, gp.GroupName, gp.NumberOfPeople);
-                result.ShouldPayAmount = (totalToPay / totalCriteria) * (shareByHeadCount ? gp.NumberOfPeople : 1);
-                result.TaxToBePaid = ((billAmount - billBeforeTax) / totalCriteria) * (shareByHeadCount ? gp.NumberOfPeople : 1);
-                result.TipsToBePaid = ((totalToPay - billAmount) / totalCriteria) * (shareByHeadCount ? gp.NumberOfPeople : 1);
+                double weight = shareByHeadCount ? gp.NumberOfPeople : 1;
+                result.ShouldPayAmount = (totalToPay / totalCriteria) * weight;
+                result.TaxToBePaid = ((billAmount - billBeforeTax) / totalCriteria) * weight;
+                result.TipsToBePaid = ((totalToPay - billAmount) / totalCriteria) * weight;
 
                 allResults.Add(result);
             }
