@@ -69,8 +69,7 @@ namespace SmartSplitBill
                 {
                     // A missing key throws KeyNotFoundException rather than returning null, which
                     // is why each read is wrapped and its flag set only on success.
-                    string test = (string)userSettings["MyFamilyAdults"];
-                    this.txtNumberOfPeople.Text = test;
+                    this.txtNumberOfPeople.Text = (string)userSettings["MyFamilyAdults"];
                     myFamilyAdultsExist = true;
                 }
                 catch (KeyNotFoundException)
@@ -92,8 +91,7 @@ namespace SmartSplitBill
 
                 try
                 {
-                    string test = (string)userSettings["MyFamilyKids"];
-                    this.txtNumberOfKids.Text = test;
+                    this.txtNumberOfKids.Text = (string)userSettings["MyFamilyKids"];
                     myFamilyKidsExist = true;
                 }
                 catch (KeyNotFoundException)
@@ -103,8 +101,7 @@ namespace SmartSplitBill
 
                 try
                 {
-                    string test = (string)userSettings["MyFamilyName"];
-                    this.txtFamilyName.Text = test;
+                    this.txtFamilyName.Text = (string)userSettings["MyFamilyName"];
                     myFamilyNameExist = true;
                 }
                 catch (KeyNotFoundException)
@@ -202,7 +199,7 @@ namespace SmartSplitBill
             {
                 // Convert.ToInt16 rejects text that is not a number and values beyond 32767, so
                 // both cases reach the MustBeNumeric message.
-                int test = Convert.ToInt16(txtNumberOfPeople.Text);
+                Convert.ToInt16(txtNumberOfPeople.Text);
             }
             catch (Exception)
             {
@@ -228,7 +225,7 @@ namespace SmartSplitBill
             else {
                 try
                 {
-                    int test = Convert.ToInt16(txtNumberOfKids.Text);
+                    Convert.ToInt16(txtNumberOfKids.Text);
                 }
                 catch (Exception)
                 {
@@ -243,7 +240,7 @@ namespace SmartSplitBill
             // the kid count to zero.
             if(countkid == "0")
             {
-                numOfKids = 0; ;
+                numOfKids = 0;
             }
 
             totalMembers = numOfAdult + numOfKids;
