@@ -42,7 +42,7 @@ namespace SmartSplitBill
                 txtTaxPercentage.Text = taxPer;
                 taxKeyExist = true;
             }
-            catch (KeyNotFoundException ex)
+            catch (KeyNotFoundException)
             {
                 txtTaxPercentage.Text = "12";
             }
@@ -55,7 +55,7 @@ namespace SmartSplitBill
                 txtTipsPercentage.Text = tipsPer;
                 tipsKeyExist = true;
             }
-            catch (KeyNotFoundException ex)
+            catch (KeyNotFoundException)
             {
                 txtTipsPercentage.Text = "15";
             }
@@ -180,7 +180,7 @@ namespace SmartSplitBill
                     // here.
                     Convert.ToInt16(this.txtNumberOfGroup.Text);
                 }
-                catch (Exception ex) 
+                catch (Exception) 
                 {
                     MessageBox.Show(AppResources.MustBeNumeric);
                     this.txtNumberOfGroup.Focus();
@@ -207,7 +207,7 @@ namespace SmartSplitBill
                         {
                             Convert.ToDouble(this.txtTaxPercentage.Text);
                         }
-                        catch (Exception ex) 
+                        catch (Exception) 
                         {
                             MessageBox.Show(AppResources.MustBeNumeric);
                             this.txtTaxPercentage.Focus();
@@ -229,7 +229,7 @@ namespace SmartSplitBill
                         {
                             Convert.ToDouble(this.txtTipsPercentage.Text);
                         }
-                        catch (Exception ex) 
+                        catch (Exception) 
                         {
                             MessageBox.Show(AppResources.MustBeNumeric);
                             this.txtTipsPercentage.Focus();
@@ -248,7 +248,7 @@ namespace SmartSplitBill
                             {
                                 Convert.ToDouble(this.txtBillAmount.Text);
                             }
-                            catch (Exception ex) 
+                            catch (Exception) 
                             {
                                 MessageBox.Show(AppResources.MustBeNumeric);
                                 this.txtBillAmount.Focus();
