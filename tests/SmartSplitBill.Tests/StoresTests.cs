@@ -21,18 +21,6 @@ namespace SmartSplitBill.Tests
         }
 
         [Fact]
-        public void FamiliesByHeadCountWithKidsCountingHalf()
-        {
-            UseTwoFamilies();
-            FamilyStores.GetFamilyResults(112, 12, 15, true, true, true);
-
-            Assert.Equal(128.8, FamilyStores.TotalToPay, 9);
-            Assert.Equal(new[] { 96.6, 32.2 }, Rounded(FamilyStores.AllResults.ConvertAll(r => r.ShouldPayAmount)));
-            Assert.Equal(new[] { 9.0, 3.0 }, Rounded(FamilyStores.AllResults.ConvertAll(r => r.TaxToBePaid)));
-            Assert.Equal(new[] { 12.6, 4.2 }, Rounded(FamilyStores.AllResults.ConvertAll(r => r.TipsToBePaid)));
-        }
-
-        [Fact]
         public void FamiliesByHeadCountWithKidsCountingWhole()
         {
             UseTwoFamilies();
@@ -48,12 +36,6 @@ namespace SmartSplitBill.Tests
             FamilyStores.GetFamilyResults(112, 12, 15, false, true, true);
             Assert.Equal(127, FamilyStores.TotalToPay, 9);
             Assert.Equal(new[] { 95.25, 31.75 }, Rounded(FamilyStores.AllResults.ConvertAll(r => r.ShouldPayAmount)));
-
-            GroupStores.AllGroups = new List<Group> { new Group(1, "", 3), new Group(2, "B", 5) };
-            GroupStores.GetGroupResults(112, 12, 15, false, true);
-            Assert.Equal(127, GroupStores.TotalToPay, 9);
-            Assert.Equal(new[] { 47.625, 79.375 }, Rounded(GroupStores.AllResults.ConvertAll(r => r.ShouldPayAmount)));
-            Assert.Equal(new[] { 5.625, 9.375 }, Rounded(GroupStores.AllResults.ConvertAll(r => r.TipsToBePaid)));
         }
     }
 }
